@@ -1,0 +1,10 @@
+using Microsoft.DirectX.Direct3D;
+
+namespace vttImportMorph
+{
+    public interface IVartexForm
+    {
+        VertexFormats Fromat { get; }
+        VertexElement[] Elem { get; }
+    }
+}

@@ -1,0 +1,51 @@
+using prPlugin;
+using System.Windows.Forms;
+using Microsoft.DirectX.Direct3D;
+using System.Drawing.Imaging;
+
+
+namespace inputPlugin
+{
+    public class vttImportMorph : prPlugin.prInput
+    {
+        #region prInput メンバ
+
+        public bool CallInput(prSendEvent eventSender)
+        {
+            int targetObj = eventSender.ActiveObject;
+
+            if (eventSender.GetObjectType(targetObj) != evObject.OBJ_MORPH)
+            {
+                MessageBox.Show("モーフィングオブジェクトが選択されていません。");
+                return false;
+            }
+
+            global::vttImportMorph.linkDialog dialog = new global::vttImportMorph.linkDialog(eventSender);
+
+            DialogResult ret = dialog.ShowDialog();
+            if (ret == DialogResult.OK)
+            {
+                dialog.RecMorph();
+            }
+
+            if (global::vttImportMorph.dx_control.Instance != null)
+            {
+                global::vttImportMorph.dx_control.Instance.Dispose();
+            }
+
+            return ret == DialogResult.OK;
+        }
+
+        public string Help
+        {
+            get { return "トラッキングデータをモーフィングへインポート"; }
+        }
+
+        public string Name
+        {
+            get { return "トラッキングデータ→モーフィング"; }
+        }
+
+        #endregion
+    }
+}
