@@ -14,7 +14,7 @@ namespace inputPlugin
         {
             int targetObj = eventSender.ActiveObject;
 
-            if (eventSender.GetObjectType(targetObj) != evObject.OBJ_MORPH)
+            if (eventSender.GetObjectType(targetObj) != evObject.Morph)
             {
                 MessageBox.Show("モーフィングオブジェクトが選択されていません。");
                 return false;

@@ -33,7 +33,7 @@ namespace vttImportMorph {
 					continue;
 				}
 				var parts = Morph.Base.Clone() as StateMorphParts;
-				parts.ControlType = StateMorphParts.Control.Advance;
+				parts.ControlType = StateMorphParts.Control.Add;
 				drawManager.DoOutPoint(i, (morphID, x, y) => {
 					parts.VertexList[morphID] = new prVector2(x, y);
 				});

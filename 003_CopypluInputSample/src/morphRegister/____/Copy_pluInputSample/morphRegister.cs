@@ -309,7 +309,7 @@ namespace inputPlugin
             global::morphRegister.regDialog reg = new global::morphRegister.regDialog(eventSender);
             if (reg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                State1I state = new State1I(State1I.StateType.I1_COMPONENTIDX, 0);
+                State1I state = new State1I(State1I.StateType.MorphControl, 0);
                 int regFrame = eventSender.ActiveFrame;
                 foreach (StateMorphParts sr in reg.RegisterParts)
                 {

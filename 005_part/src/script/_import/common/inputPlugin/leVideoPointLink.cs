@@ -27,7 +27,7 @@ namespace inputPlugin
         {
             linkEvManager eMgr = (linkEvManager)manager;
             System.Drawing.Point pos = e.Location;
-            vttImportMorph.linkDialog dialog = eMgr.LinkDialog;
+            global::vttImportMorph.linkDialog dialog = eMgr.LinkDialog;
 
             int id = 0;
             if (eMgr.GetOnMousePos(e, out id) == linkEvManager.PointType.Morph)
@@ -44,7 +44,7 @@ namespace inputPlugin
         {
             linkEvManager eMgr = (linkEvManager)manager;
 
-            vttImportMorph.linkDialog dialog = eMgr.LinkDialog;
+            global::vttImportMorph.linkDialog dialog = eMgr.LinkDialog;
 
             if (_morphID != -1)
             {
