@@ -25,6 +25,7 @@ namespace ImagePlugin {
             Bitmap bResult = null;
             try {
                 bResult = new Bitmap(inFile, false);
+                var size = bResult.Size;    // Mono は画像でなくても作るので、ここで ArgumentException を出させる
             }catch(ArgumentException) {
                 bResult = null;
             }
