@@ -262,7 +262,7 @@ namespace vttImportMorph {
 						case "video_image":
 							//動画画像
 							string dir = System.IO.Path.GetDirectoryName(path);
-							string videoPath = dir + "\\" + a.GetString(0);
+							string videoPath = System.IO.Path.Combine(dir, a.GetString(0));
 							DrawManager.RegisterVideoImage(videoPath);
 							break;
 						case "video":

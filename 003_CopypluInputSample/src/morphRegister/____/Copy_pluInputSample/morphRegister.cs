@@ -56,7 +56,7 @@ namespace morphRegister
         {
             public void UpdateItem()
             {
-                this.RefreshItems();
+                this.DataManager.Refresh();
             }
         }
 
