@@ -114,12 +114,33 @@ public class RuleTests
         bar.LastEditFrame = cmTrackbar.FrameType.Frame2;
         bar.SetActiveFrame(1);
         bar.RegisterRec();
-        Assert.Equal(new[] { false, true, true, true, true, false }, bar.RecFrames.Cast<bool>());
+        Assert.Equal(new[] { false, true, true, true, true, false, false }, bar.RecFrames.Cast<bool>());
 
         bar.LastEditFrame = cmTrackbar.FrameType.Frame1;
         bar.SetActiveFrame(-2);
         bar.ClearRec();
-        Assert.Equal(new[] { false, false, false, true, true, false }, bar.RecFrames.Cast<bool>());
+        Assert.Equal(new[] { false, false, false, true, true, false, false }, bar.RecFrames.Cast<bool>());
+
+        // without a range, 登録 at the last frame marks that frame
+        bar.EnableLenge = false;
+        bar.SetActiveFrame(10);
+        bar.RegisterRec();
+        Assert.Equal(new[] { false, false, false, true, true, false, true }, bar.RecFrames.Cast<bool>());
+    }
+
+    [Fact]
+    public void LastFrameMarkedAloneGivesItsPart()
+    {
+        var host = new TestHost(0, 0, 80, 0, 80, 60, 0, 60, 20, 20, 50, 40);
+        Assert.True(PluginJobTests.RunTrackingImport(host, PluginJobTests.WriteVtt(), () =>
+        {
+            Ui.Find<CheckBox>(Ui.Top, "cbLenge").Checked = false;
+            return true;
+        }));
+
+        StateMorphParts part = Assert.Single(Assert.Single(host.ObjStates).Parts);
+        Assert.Equal(24f, part.VertexList[4].X, 3);
+        Assert.Equal(22f, part.VertexList[4].Y, 3);
     }
 
     [Fact]
@@ -147,7 +168,7 @@ public class RuleTests
     }
 
     [Fact]
-    public void UnlinkedVertexMovesNoMore()
+    public void UnlinkedVertexMovesNoMoreAndAClickOnAVideoPointLinksNothing()
     {
         var host = new TestHost(0, 0, 80, 0, 80, 60, 0, 60, 20, 20, 50, 40);
         Assert.True(PluginJobTests.RunTrackingImport(host, PluginJobTests.WriteVtt(), () =>
@@ -156,6 +177,10 @@ public class RuleTests
             Control panel = Ui.Find<Panel>(Ui.Top, "pImage").Controls[0];
             Ui.Mouse(panel, "Move", MouseButtons.None, 65, 25);
             Ui.PopupClick(panel, "リンクを解除", 65, 25);
+            // a press and release on video point 0, no drag
+            Ui.Mouse(panel, "Move", MouseButtons.None, 110, 30);
+            Ui.Mouse(panel, "Down", MouseButtons.Left, 110, 30);
+            Ui.Mouse(panel, "Up", MouseButtons.Left, 110, 30);
             return true;
         }));
 

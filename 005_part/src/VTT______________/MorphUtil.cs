@@ -24,7 +24,7 @@ namespace vttImportMorph {
 			int id = sender.ActiveObject;
 			var data = new StateMorph();	//設定モーフ値
 			var sameBefor = new List<int>();	//登録したフレームを記憶
-			for (int i = 0; i < tbar.MaxFrame; ++i) {
+			for (int i = 0; i <= tbar.MaxFrame; ++i) {
 				//録画しない
 				if (!tbar.RecFrames[i]) continue;
 

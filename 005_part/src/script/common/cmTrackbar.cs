@@ -187,7 +187,7 @@ namespace cm
             MaxFrame = frame;
             CallChangeFrameEvent();
 
-            RecFrames.Length = frame;
+            RecFrames.Length = frame + 1;
             RecFrames.SetAll(false);
             _recDraws.Clear();
         }

@@ -18,6 +18,7 @@ namespace inputPlugin
             linkEvManager eMgr = (linkEvManager)manager;
             if (eMgr.State != linkEvManager.PointType.Video) return false;
             _videoID = eMgr.VideoPointID;
+            _morphID = -1;
 
             _startPos = e.Location;
             return true;
