@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -151,9 +152,13 @@ public class PluginJobTests
         var morph = new StateMorph();
         morph.Parts.Add(new StateMorphParts());
         morph.Parts[0].VertexList.Add(new prVector2(1, 2));
+        morph.Base = morph.Parts[0];
+        morph.IndexList = new ReadOnlyCollection<short>(new short[] { 0, 1, 2 });
         var keptMorph = (StateMorph)morph.Clone();
         morph.Parts[0].VertexList[0] = new prVector2(9, 9);
         Assert.Equal(new prVector2(1, 2), keptMorph.Parts[0].VertexList[0]);
+        Assert.Equal(new prVector2(1, 2), keptMorph.Base.VertexList[0]);
+        Assert.Equal(new short[] { 0, 1, 2 }, keptMorph.IndexList);
 
         Assert.Equal(new[] { evState.MaskAlpha, evState.Priority, evState.Num, evState.Volume, evState.Pan, evState.MorphControl },
             Enum.GetValues(typeof(State1I.StateType)).Cast<State1I.StateType>().Select(t => new State1I(t, 0).GetState).ToArray());

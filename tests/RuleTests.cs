@@ -103,6 +103,17 @@ public class RuleTests
         Assert.Equal(4, bar.ActiveFrame);
         bar.SetActiveFrame(-10);
         Assert.Equal(0, bar.ActiveFrame);
+
+        // a shorter file brings both frame lines into its range
+        bar.SetActiveFrame(10);
+        bar.LastEditFrame = cmTrackbar.FrameType.Frame2;
+        bar.SetActiveFrame(10);
+        bar.SetMaxFrame(2);
+        bar.RegisterRec();
+        bar.EnableLenge = true;
+        bar.RegisterRec();
+        Assert.Equal(new[] { false, false, true }, bar.RecFrames.Cast<bool>());
+        Assert.Equal(2, bar.ActiveFrame);
     }
 
     [Fact]

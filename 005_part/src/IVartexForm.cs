@@ -142,6 +142,7 @@ namespace vttImportMorph
         {
             _index.Dispose();
             _vertexBuffer.Dispose();
+            _decl.Dispose();
         }
     }
 

@@ -126,6 +126,7 @@ namespace vttImportMorph
             _videoTex = new Texture(dx_control.Instance.Device, bitmap,
                                       Usage.None, Pool.Managed);
             _videoTexSize = bitmap.Size;
+            bitmap.Dispose();
         }
 
         void _target_Resize(object sender, EventArgs e)

@@ -27,6 +27,7 @@ namespace inputPlugin
             {
                 dialog.RecMorph();
             }
+            dialog.Dispose();
 
             if (global::vttImportMorph.dx_control.Instance != null)
             {

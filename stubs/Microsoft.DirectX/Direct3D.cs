@@ -55,9 +55,10 @@ namespace Microsoft.DirectX.Direct3D
         public static readonly VertexElement VertexDeclarationEnd = new VertexElement(0xff, 0, DeclarationType.Unused, 0, 0, 0);
     }
 
-    public class VertexDeclaration
+    public class VertexDeclaration : IDisposable
     {
         public VertexDeclaration(Device device, VertexElement[] elements) { }
+        public void Dispose() { }
     }
 
     public struct Material

@@ -27,6 +27,7 @@ namespace ImagePlugin {
                 bResult = new Bitmap(inFile, false);
                 var size = bResult.Size;    // Mono は画像でなくても作るので、ここで ArgumentException を出させる
             }catch(ArgumentException) {
+                if (bResult != null) bResult.Dispose();
                 bResult = null;
             }
             return bResult;

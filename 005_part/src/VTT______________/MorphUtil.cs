@@ -100,7 +100,7 @@ namespace vttImportMorph {
 				float fStartVectorY = endPos.Y - startPos.Y;
 
 				float fStartInnerResult = (fStartVectorX * fStartCheckVectorX) + (fStartVectorY * fStartCheckVectorY);
-				if (fStartInnerResult < 0) {
+				if (fStartInnerResult <= 0) {
 					return GetDistance(fStartCheckVectorX, fStartCheckVectorY);
 				}
 			}

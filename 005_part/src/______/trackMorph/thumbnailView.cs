@@ -7,6 +7,7 @@ namespace cm {
 		public delegate void RenderFunc(Graphics g);
 		private BufferedGraphicsContext _context;
 		private BufferedGraphics _grafx;
+		private Graphics _targetGraphics;
 		public Control Target { get; private set; }
 		public Graphics Graph {
 			get { return _grafx.Graphics; }
@@ -18,7 +19,8 @@ namespace cm {
 			size.Width += 1;
 			size.Height += 1;
 			_context.MaximumBuffer = size;
-			_grafx = _context.Allocate(Target.CreateGraphics(),new Rectangle(new Point(0,0),Target.ClientSize));
+			_targetGraphics = Target.CreateGraphics();
+			_grafx = _context.Allocate(_targetGraphics,new Rectangle(new Point(0,0),Target.ClientSize));
 		}
 		/// <summary>
 		/// 初期化
@@ -38,6 +40,7 @@ namespace cm {
 			if (_grafx != null) {
 				_grafx.Dispose();
 				_grafx = null;
+				_targetGraphics.Dispose();
 			}
 			UpdateBuffer();
 		}

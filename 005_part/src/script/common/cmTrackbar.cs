@@ -185,6 +185,8 @@ namespace cm
         internal void SetMaxFrame(int frame)
         {
             MaxFrame = frame;
+            NowFrame1 = Math.Max(0, Math.Min(frame, NowFrame1));
+            NowFrame2 = Math.Max(0, Math.Min(frame, NowFrame2));
             CallChangeFrameEvent();
 
             RecFrames.Length = frame + 1;

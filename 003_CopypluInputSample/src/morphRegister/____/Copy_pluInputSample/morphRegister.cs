@@ -318,8 +318,10 @@ namespace inputPlugin
                     regFrame += reg.AddFrame;
                 }
                 
+                reg.Dispose();
                 return true;
             }
+            reg.Dispose();
             return false;
         }
 

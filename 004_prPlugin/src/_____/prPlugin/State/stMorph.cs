@@ -108,6 +108,8 @@ namespace prPlugin
 
         private StateMorph(StateMorph mst)
         {
+            Base = (mst.Base == null) ? null : mst.Base.Clone();
+            IndexList = mst.IndexList;
             Parts = new List<StateMorphParts>();
             foreach (var p in mst.Parts)
             {

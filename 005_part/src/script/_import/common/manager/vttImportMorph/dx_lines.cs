@@ -106,6 +106,7 @@ namespace vttImportMorph
         public void Dispose()
         {
             _vertexBuffer.Dispose();
+            _decl.Dispose();
         }
     }
 
