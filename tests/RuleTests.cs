@@ -110,7 +110,7 @@ public class RuleTests
         bar.SetActiveFrame(10);
         bar.SetMaxFrame(2);
         bar.RegisterRec();
-        bar.EnableLenge = true;
+        bar.EnableRange = true;
         bar.RegisterRec();
         Assert.Equal(new[] { false, false, true }, bar.RecFrames.Cast<bool>());
         Assert.Equal(2, bar.ActiveFrame);
@@ -120,7 +120,7 @@ public class RuleTests
     public void RegisterAndClearMarkTheRangeFromStartToBeforeEnd()
     {
         cmTrackbar bar = Trackbar(6);
-        bar.EnableLenge = true;
+        bar.EnableRange = true;
         bar.SetActiveFrame(5);
         bar.LastEditFrame = cmTrackbar.FrameType.Frame2;
         bar.SetActiveFrame(1);
@@ -133,7 +133,7 @@ public class RuleTests
         Assert.Equal(new[] { false, false, false, true, true, false, false }, bar.RecFrames.Cast<bool>());
 
         // without a range, 登録 at the last frame marks that frame
-        bar.EnableLenge = false;
+        bar.EnableRange = false;
         bar.SetActiveFrame(10);
         bar.RegisterRec();
         Assert.Equal(new[] { false, false, false, true, true, false, true }, bar.RecFrames.Cast<bool>());
@@ -145,7 +145,7 @@ public class RuleTests
         var host = new TestHost(0, 0, 80, 0, 80, 60, 0, 60, 20, 20, 50, 40);
         Assert.True(PluginJobTests.RunTrackingImport(host, PluginJobTests.WriteVtt(), () =>
         {
-            Ui.Find<CheckBox>(Ui.Top, "cbLenge").Checked = false;
+            Ui.Find<CheckBox>(Ui.Top, "cbRange").Checked = false;
             return true;
         }));
 

@@ -11,7 +11,7 @@ namespace vttImportMorph
         public float x, y, z;
         public float u, v;
 
-        public VertexFormats Fromat
+        public VertexFormats Format
         {
             get { return VertexFormats.Position | VertexFormats.Texture1; }
         }

@@ -14,7 +14,7 @@ namespace vttImportMorph
         public float u, v;
         public float u1, v1;
 
-        public VertexFormats Fromat
+        public VertexFormats Format
         {
             get { return VertexFormats.Position | VertexFormats.Texture2; }
         }
@@ -75,7 +75,7 @@ namespace vttImportMorph
 			Device		pDevice = dx_control.Instance.Device;
 
 			T vf = new T();
-			_format = vf.Fromat;
+			_format = vf.Format;
 			_decl = new VertexDeclaration(pDevice, vf.Elem);
 
 			_vertexCount = iVertexCount;

@@ -134,7 +134,7 @@ namespace vttImportMorph
             dx_control.Instance.Resize(Target.ClientSize);
         }
 
-        internal delegate void MovePointFunc(int moprthID,float x,float y);
+        internal delegate void MovePointFunc(int morphID,float x,float y);
 
         internal void DoOutPoint(int frame, MovePointFunc func)
         {

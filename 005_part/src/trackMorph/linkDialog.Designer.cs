@@ -34,7 +34,7 @@ namespace vttImportMorph {
 			this.pEdit = new System.Windows.Forms.Panel();
 			this.btRegister = new System.Windows.Forms.Button();
 			this.openFileDialog1 = new System.Windows.Forms.OpenFileDialog();
-			this.cbLenge = new System.Windows.Forms.CheckBox();
+			this.cbRange = new System.Windows.Forms.CheckBox();
 			this.btClear = new System.Windows.Forms.Button();
 			this.lFrame = new System.Windows.Forms.Label();
 			this.menuStrip1.SuspendLayout();
@@ -182,19 +182,19 @@ namespace vttImportMorph {
 			// 
 			this.openFileDialog1.FileName = "openFileDialog1";
 			// 
-			// cbLenge
+			// cbRange
 			// 
-			this.cbLenge.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-			this.cbLenge.AutoSize = true;
-			this.cbLenge.Checked = true;
-			this.cbLenge.CheckState = System.Windows.Forms.CheckState.Checked;
-			this.cbLenge.Location = new System.Drawing.Point(295, 134);
-			this.cbLenge.Name = "cbLenge";
-			this.cbLenge.Size = new System.Drawing.Size(48, 16);
-			this.cbLenge.TabIndex = 10;
-			this.cbLenge.Text = "範囲";
-			this.cbLenge.UseVisualStyleBackColor = true;
-			this.cbLenge.CheckedChanged += new System.EventHandler(this.cbLenge_CheckedChanged);
+			this.cbRange.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+			this.cbRange.AutoSize = true;
+			this.cbRange.Checked = true;
+			this.cbRange.CheckState = System.Windows.Forms.CheckState.Checked;
+			this.cbRange.Location = new System.Drawing.Point(295, 134);
+			this.cbRange.Name = "cbRange";
+			this.cbRange.Size = new System.Drawing.Size(48, 16);
+			this.cbRange.TabIndex = 10;
+			this.cbRange.Text = "範囲";
+			this.cbRange.UseVisualStyleBackColor = true;
+			this.cbRange.CheckedChanged += new System.EventHandler(this.cbRange_CheckedChanged);
 			// 
 			// btClear
 			// 
@@ -225,7 +225,7 @@ namespace vttImportMorph {
 			this.ControlBox = false;
 			this.Controls.Add(this.lFrame);
 			this.Controls.Add(this.btClear);
-			this.Controls.Add(this.cbLenge);
+			this.Controls.Add(this.cbRange);
 			this.Controls.Add(this.btRegister);
 			this.Controls.Add(this.pEdit);
 			this.Controls.Add(this.pImage);

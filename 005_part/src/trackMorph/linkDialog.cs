@@ -25,7 +25,7 @@ namespace vttImportMorph {
 		private System.Windows.Forms.Panel pEdit;
 		private System.Windows.Forms.Button btRegister;
 		private System.Windows.Forms.OpenFileDialog openFileDialog1;
-		private System.Windows.Forms.CheckBox cbLenge;
+		private System.Windows.Forms.CheckBox cbRange;
 		private System.Windows.Forms.Button btClear;
 		private System.Windows.Forms.Label lFrame;
 		private System.Windows.Forms.ContextMenuStrip editPopup;
@@ -41,7 +41,7 @@ namespace vttImportMorph {
 		private linkEvManager _event;
 
 		//シーンバー
-		private cmTrackbar _tarckBar;
+		private cmTrackbar _trackBar;
 
 		/// <summary>
 		/// 表示する出力画像
@@ -56,7 +56,7 @@ namespace vttImportMorph {
 		/// <summary>
 		/// [出力フレーム->動画フレーム]
 		/// </summary>
-		int[] _sameBefor;
+		int[] _sameBefore;
 
 		/// <summary>
 		/// モーフデータ 設定する点を取得するために使用
@@ -90,9 +90,9 @@ namespace vttImportMorph {
 			private set { _trackPoints = value; }
 		}
 
-		public int[] SameBefor {
-			get { return _sameBefor; }
-			private set { _sameBefor = value; }
+		public int[] SameBefore {
+			get { return _sameBefore; }
+			private set { _sameBefore = value; }
 		}
 
 		/// <summary>
@@ -100,7 +100,7 @@ namespace vttImportMorph {
 		/// </summary>
 		internal int Frame {
 			get {
-				return _tarckBar.ActiveFrame;
+				return _trackBar.ActiveFrame;
 			}
 		}
 
@@ -149,7 +149,7 @@ namespace vttImportMorph {
 		}
 
 		internal void RecMorph() {
-			vttImportUtil.RecMorphData(_evSender,Morph,DrawManager,SameBefor,_tarckBar);
+			vttImportUtil.RecMorphData(_evSender,Morph,DrawManager,SameBefore,_trackBar);
 		}
 
 		/// <summary>
@@ -161,7 +161,7 @@ namespace vttImportMorph {
 
 			//動画点初期化
 			TrackPoints = new Dictionary<int, List<PointF>>();
-			SameBefor = null;
+			SameBefore = null;
 			_evSender = eventSender;
 
 			//画像取得
@@ -178,9 +178,9 @@ namespace vttImportMorph {
 			}
 
 			//シーンバー設定
-			_tarckBar = new cm.cmTrackbar();
-			_tarckBar.Init(this.pEdit);
-			_tarckBar.EnableLenge = cbLenge.Checked;
+			_trackBar = new cm.cmTrackbar();
+			_trackBar.Init(this.pEdit);
+			_trackBar.EnableRange = cbRange.Checked;
 
 			//描写パネル設定
 			var p = new NoBgClearPanel();
@@ -200,7 +200,7 @@ namespace vttImportMorph {
 			editPopup.Opening += editPopup_Opening;
 
 			//シーンバー値更新時
-			_tarckBar.ChangeFrame += _tarckBar_ChangeFrame;
+			_trackBar.ChangeFrame += _trackBar_ChangeFrame;
 		}
 
 		/// <summary>
@@ -221,9 +221,9 @@ namespace vttImportMorph {
 		/// </summary>
 		/// <param name="frame1"></param>
 		/// <param name="frame2"></param>
-		void _tarckBar_ChangeFrame(int frame1, int frame2, int maxFrame) {
+		void _trackBar_ChangeFrame(int frame1, int frame2, int maxFrame) {
 			//見やすいように表示変更
-			if (_tarckBar.EnableLenge) {
+			if (_trackBar.EnableRange) {
 				int b = Math.Min(frame1, frame2);	//小さい方
 				int g = Math.Max(frame1, frame2);	//大きい方
 				lFrame.Text = b + ":" + g + "[max:" + maxFrame+"]";
@@ -307,10 +307,10 @@ namespace vttImportMorph {
 							break;
 					}
 				}
-				_tarckBar.SetMaxFrame(max);
-				SameBefor = new int[max + 1];
+				_trackBar.SetMaxFrame(max);
+				SameBefore = new int[max + 1];
 				int sameFrame = 0;
-				for (int i = 1; i < SameBefor.Length; ++i) {
+				for (int i = 1; i < SameBefore.Length; ++i) {
 					//移動量を足して計算
 					double len = 0;
 					foreach (var p in TrackPoints) {
@@ -323,7 +323,7 @@ namespace vttImportMorph {
 							break;
 						}
 					}
-					SameBefor[i] = sameFrame;
+					SameBefore[i] = sameFrame;
 				}
 				this.Invalidate();
 			}
@@ -334,10 +334,10 @@ namespace vttImportMorph {
 		/// </summary>
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
-		private void cbLenge_CheckedChanged(object sender, EventArgs e) {
-			_tarckBar.EnableLenge = cbLenge.Checked;
-			_tarckBar_ChangeFrame(_tarckBar.NowFrame1, _tarckBar.NowFrame2,_tarckBar.MaxFrame);
-			_tarckBar.InvalidateImage();
+		private void cbRange_CheckedChanged(object sender, EventArgs e) {
+			_trackBar.EnableRange = cbRange.Checked;
+			_trackBar_ChangeFrame(_trackBar.NowFrame1, _trackBar.NowFrame2,_trackBar.MaxFrame);
+			_trackBar.InvalidateImage();
 		}
 
 		/// <summary>
@@ -346,7 +346,7 @@ namespace vttImportMorph {
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
 		private void btSubTen_Click(object sender, EventArgs e) {
-			_tarckBar.SetActiveFrame(-10);
+			_trackBar.SetActiveFrame(-10);
 		}
 
 		/// <summary>
@@ -355,7 +355,7 @@ namespace vttImportMorph {
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
 		private void btSubOne_Click(object sender, EventArgs e) {
-			_tarckBar.SetActiveFrame(-1);
+			_trackBar.SetActiveFrame(-1);
 		}
 
 		/// <summary>
@@ -364,7 +364,7 @@ namespace vttImportMorph {
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
 		private void btAddOne_Click(object sender, EventArgs e) {
-			_tarckBar.SetActiveFrame(1);
+			_trackBar.SetActiveFrame(1);
 		}
 
 		/// <summary>
@@ -373,7 +373,7 @@ namespace vttImportMorph {
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
 		private void btAddTen_Click(object sender, EventArgs e) {
-			_tarckBar.SetActiveFrame(10);
+			_trackBar.SetActiveFrame(10);
 		}
 
 		/// <summary>
@@ -382,7 +382,7 @@ namespace vttImportMorph {
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
 		private void btRegister_Click(object sender, EventArgs e) {
-			_tarckBar.RegisterRec();
+			_trackBar.RegisterRec();
 		}
 		
 		/// <summary>
@@ -391,7 +391,7 @@ namespace vttImportMorph {
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
 		private void btClear_Click(object sender, EventArgs e) {
-			_tarckBar.ClearRec();
+			_trackBar.ClearRec();
 		}
 
 		/// <summary>

@@ -17,19 +17,19 @@ namespace vttImportMorph {
 		/// <param name="sender"></param>
 		/// <param name="Morph"></param>
 		/// <param name="drawManager"></param>
-		/// <param name="befo"></param>
+		/// <param name="before"></param>
 		/// <param name="tbar"></param>
 		/// <returns></returns>
-		internal static bool RecMorphData(prSendEvent sender, StateMorph Morph, ldManager drawManager, int[] befo, cmTrackbar tbar) {
+		internal static bool RecMorphData(prSendEvent sender, StateMorph Morph, ldManager drawManager, int[] before, cmTrackbar tbar) {
 			int id = sender.ActiveObject;
 			var data = new StateMorph();	//設定モーフ値
-			var sameBefor = new List<int>();	//登録したフレームを記憶
+			var sameBefore = new List<int>();	//登録したフレームを記憶
 			for (int i = 0; i <= tbar.MaxFrame; ++i) {
 				//録画しない
 				if (!tbar.RecFrames[i]) continue;
 
 				//同じフレームは登録しない
-				if(sameBefor.Contains(befo[i])){
+				if(sameBefore.Contains(before[i])){
 					continue;
 				}
 				var parts = Morph.Base.Clone() as StateMorphParts;
@@ -37,7 +37,7 @@ namespace vttImportMorph {
 				drawManager.DoOutPoint(i, (morphID, x, y) => {
 					parts.VertexList[morphID] = new prVector2(x, y);
 				});
-				sameBefor.Add(befo[i]);
+				sameBefore.Add(before[i]);
 				data.Parts.Add(parts);
 			}
 			sender.SetObjState(id, data);

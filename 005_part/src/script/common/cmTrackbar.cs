@@ -10,7 +10,7 @@ namespace cm
 {
     class cmTrackbar
     {
-        internal delegate void ChangeFrameProc( int frame1, int farme2, int maxFrame );
+        internal delegate void ChangeFrameProc( int frame1, int frame2, int maxFrame );
         // フレーム状態変化イベント
         public event ChangeFrameProc ChangeFrame;
 
@@ -38,13 +38,13 @@ namespace cm
 
         public int ActiveFrame{
             get{
-                if (!(EnableLenge)) return NowFrame1;
+                if (!(EnableRange)) return NowFrame1;
 
                 return ((LastEditFrame == FrameType.Frame1) ? (NowFrame1) : (NowFrame2));
             }
         }
 
-        public bool EnableLenge{ get; set; }
+        public bool EnableRange{ get; set; }
         internal FrameType LastEditFrame{ get; set; }
 
         internal BitArray RecFrames{ get; private set; }
@@ -56,7 +56,7 @@ namespace cm
             MaxFrame = 0;
             NowFrame1 = 0;
             NowFrame2 = 0;
-            EnableLenge = false;
+            EnableRange = false;
             LastEditFrame = FrameType.Frame1;
 
             _event = new evManager();
@@ -89,19 +89,19 @@ namespace cm
                 return;
             }
 
-            int TargetRang = 3;     // ターゲットの認識幅
+            int TargetRange = 3;     // ターゲットの認識幅
 
             Size target = _target.ClientSize;
             int p1 = NowFrame1 * target.Width / MaxFrame;
             int p2 = NowFrame2 * target.Width / MaxFrame;
 
-            if (e.X > p1 - TargetRang && e.X < p1 + TargetRang)
+            if (e.X > p1 - TargetRange && e.X < p1 + TargetRange)
             {
                 Cursor.Current = Cursors.SizeWE;
                 OnCursorType = FrameType.Frame1;
             }
             else
-                if (e.X > p2 - TargetRang && e.X < p2 + TargetRang)
+                if (e.X > p2 - TargetRange && e.X < p2 + TargetRange)
                 {
                     Cursor.Current = Cursors.SizeWE;
                     OnCursorType = FrameType.Frame2;
@@ -154,7 +154,7 @@ namespace cm
         }
         private void SetRec(bool bRec)
         {
-            if (EnableLenge)
+            if (EnableRange)
             {
                 int start = Math.Min(NowFrame1, NowFrame2);
                 int end = Math.Max(NowFrame1, NowFrame2);
@@ -245,7 +245,7 @@ namespace cm
             int p2 = NowFrame2 * target.Width / MaxFrame;
 
             // レンジ描画
-            if (EnableLenge)
+            if (EnableRange)
             {
                 int height = target.Height / 3;
                 Brush b = new SolidBrush(Color.Green);
@@ -259,7 +259,7 @@ namespace cm
             DrawLineV(g, p1, Color.Black);
 
             // 編集開始位置の表示
-            if (EnableLenge)
+            if (EnableRange)
             {
                 int markFrame = (LastEditFrame == FrameType.Frame1) ? (p1) : (p2);
                 Pen p = new Pen( Color.Yellow);

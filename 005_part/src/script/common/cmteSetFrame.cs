@@ -5,12 +5,12 @@ using inputPlugin;
 namespace cm {
 	//フレーム変更操作を実装
 	class cmteSetFrame:IevProc {
-		cmTrackbar _tarckbar;
+		cmTrackbar _trackbar;
 		cmTrackbar.FrameType _frameType;
 		MouseButtons _btmType;
-		public cmteSetFrame(cmTrackbar tarckbar,cmTrackbar.FrameType frameType,MouseButtons btmType) {
+		public cmteSetFrame(cmTrackbar trackbar,cmTrackbar.FrameType frameType,MouseButtons btmType) {
 			_frameType = frameType;
-			_tarckbar = tarckbar;
+			_trackbar = trackbar;
 			_btmType = btmType;
 		}
 
@@ -18,20 +18,20 @@ namespace cm {
 		private void UpdateFrame(MouseEventArgs e) {
 			switch (_frameType) {
 				case cmTrackbar.FrameType.Frame1:
-				_tarckbar.SetFrame1(e);
+				_trackbar.SetFrame1(e);
 				break;
 				case cmTrackbar.FrameType.Frame2:
-				_tarckbar.SetFrame2(e);
+				_trackbar.SetFrame2(e);
 				break;
 			}
-			_tarckbar.LastEditFrame = _frameType;
-			_tarckbar.InvalidateImage();
+			_trackbar.LastEditFrame = _frameType;
+			_trackbar.InvalidateImage();
 		}
 
 		//フレーム変更が開始されるかどうか
 		public bool IsStart(evManager manager, MouseEventArgs e) {
-			if (_tarckbar.OnCursorType != _frameType) return false;
-			if (_frameType == cmTrackbar.FrameType.Frame2 && !_tarckbar.EnableLenge) return false;
+			if (_trackbar.OnCursorType != _frameType) return false;
+			if (_frameType == cmTrackbar.FrameType.Frame2 && !_trackbar.EnableRange) return false;
 			UpdateFrame(e);
 			return true;
 		}

@@ -4,7 +4,7 @@ namespace vttImportMorph
 {
     public interface IVartexForm
     {
-        VertexFormats Fromat { get; }
+        VertexFormats Format { get; }
         VertexElement[] Elem { get; }
     }
 }

@@ -28,7 +28,7 @@ namespace vttImportMorph
             {
                 T t = new T();
                 elem = t.Elem;
-                _format = t.Fromat;
+                _format = t.Format;
             }
 
             _decl = new VertexDeclaration(dev, elem);
