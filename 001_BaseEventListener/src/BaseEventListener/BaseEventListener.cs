@@ -7,21 +7,17 @@ namespace ListenerPlugin
 	{
 		public int GetValue(string name, int iElemID)
 		{
-			string text = name;
-			if (text != null)
+			if (name == "Hour")
 			{
-				if (text == "Hour")
-				{
-					return DateTime.Now.Hour;
-				}
-				if (text == "Minute")
-				{
-					return DateTime.Now.Minute;
-				}
-				if (text == "Second")
-				{
-					return DateTime.Now.Second;
-				}
+				return DateTime.Now.Hour;
+			}
+			if (name == "Minute")
+			{
+				return DateTime.Now.Minute;
+			}
+			if (name == "Second")
+			{
+				return DateTime.Now.Second;
 			}
 			return 0;
 		}
