@@ -2,6 +2,7 @@ using prPlugin;
 using System.Windows.Forms;
 using Microsoft.DirectX.Direct3D;
 using System.Drawing.Imaging;
+using vttImportMorph;
 
 
 namespace inputPlugin
@@ -20,7 +21,7 @@ namespace inputPlugin
                 return false;
             }
 
-            global::vttImportMorph.linkDialog dialog = new global::vttImportMorph.linkDialog(eventSender);
+            linkDialog dialog = new linkDialog(eventSender);
 
             DialogResult ret = dialog.ShowDialog();
             if (ret == DialogResult.OK)
@@ -29,9 +30,9 @@ namespace inputPlugin
             }
             dialog.Dispose();
 
-            if (global::vttImportMorph.dx_control.Instance != null)
+            if (dx_control.Instance != null)
             {
-                global::vttImportMorph.dx_control.Instance.Dispose();
+                dx_control.Instance.Dispose();
             }
 
             return ret == DialogResult.OK;

@@ -4,6 +4,7 @@ using prPlugin;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Collections.Generic;
+using morphRegister;
 
 
 namespace morphRegister
@@ -306,7 +307,7 @@ namespace inputPlugin
                 return false;
             }
 
-            global::morphRegister.regDialog reg = new global::morphRegister.regDialog(eventSender);
+            regDialog reg = new regDialog(eventSender);
             if (reg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 State1I state = new State1I(State1I.StateType.MorphControl, 0);

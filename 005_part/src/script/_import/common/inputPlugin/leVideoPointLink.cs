@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 
 using System.Windows.Forms;
+using vttImportMorph;
 
 namespace inputPlugin
 {
@@ -27,8 +28,7 @@ namespace inputPlugin
         public bool DoEvent(evManager manager, MouseEventArgs e)
         {
             linkEvManager eMgr = (linkEvManager)manager;
-            System.Drawing.Point pos = e.Location;
-            global::vttImportMorph.linkDialog dialog = eMgr.LinkDialog;
+            linkDialog dialog = eMgr.LinkDialog;
 
             int id = 0;
             if (eMgr.GetOnMousePos(e, out id) == linkEvManager.PointType.Morph)
@@ -45,7 +45,7 @@ namespace inputPlugin
         {
             linkEvManager eMgr = (linkEvManager)manager;
 
-            global::vttImportMorph.linkDialog dialog = eMgr.LinkDialog;
+            linkDialog dialog = eMgr.LinkDialog;
 
             if (_morphID != -1)
             {
