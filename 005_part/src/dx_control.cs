@@ -120,7 +120,7 @@ namespace vttImportMorph
 
 			Device.Transform.Projection = Matrix.OrthoOffCenterLH(
                 0,inTarget.ClientSize.Width, 
-                (float)inTarget.ClientSize.Height,0,
+                inTarget.ClientSize.Height,0,
                 0,10
                 );
             
@@ -203,8 +203,8 @@ namespace vttImportMorph
 			}
 
             Device.Transform.Projection = Matrix.OrthoOffCenterLH(
-                0, (float)size.Width,
-                (float)size.Height, 0,
+                0, size.Width,
+                size.Height, 0,
                 0, 10
                 );
         }
@@ -271,7 +271,7 @@ namespace vttImportMorph
             rsm.DiffuseMaterialSource = ColorSource.Material;
             rsm.EmissiveMaterialSource = ColorSource.Material;
             rsm.ColorVertex = false;
-            rsm.Ambient = Color.FromArgb(0xff, 0xff, 0xff, 0xff);
+            rsm.Ambient = Color.White;
             rsm.CullMode = Cull.None;
 
             TextureStateManager tsm = inDev.TextureState[0];

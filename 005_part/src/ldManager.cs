@@ -194,7 +194,7 @@ namespace vttImportMorph
                         DoOutPoint(frame,func);
 
                         _mesh.EndEditVertex();
-                        _mesh.Draw(Matrix.Identity, Color.FromArgb(255, 255, 255, 255), Matrix.Identity);
+                        _mesh.Draw(Matrix.Identity, Color.White, Matrix.Identity);
 
                         //開始時ののポイントを描画する
                         if (_dialog.Frame == 0)

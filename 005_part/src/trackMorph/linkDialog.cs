@@ -178,7 +178,7 @@ namespace vttImportMorph {
 			}
 
 			//シーンバー設定
-			_trackBar = new cm.cmTrackbar();
+			_trackBar = new cmTrackbar();
 			_trackBar.Init(this.pEdit);
 			_trackBar.EnableRange = cbRange.Checked;
 
@@ -188,13 +188,12 @@ namespace vttImportMorph {
 			p.Dock = DockStyle.Fill;
 
 			//描写マネージャ設定
-			var ctrl = p as Control;
 			DrawManager = new ldManager();
-			DrawManager.Init(this, ctrl, eventSender);
+			DrawManager.Init(this, p, eventSender);
 
 			//イベント設定
 			_event = new linkEvManager(this);
-			_event.Init(ctrl);
+			_event.Init(p);
 
 			//コンテキストメニューイベント
 			editPopup.Opening += editPopup_Opening;

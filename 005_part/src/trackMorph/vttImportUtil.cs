@@ -32,7 +32,7 @@ namespace vttImportMorph {
 				if(sameBefore.Contains(before[i])){
 					continue;
 				}
-				var parts = Morph.Base.Clone() as StateMorphParts;
+				var parts = Morph.Base.Clone();
 				parts.ControlType = StateMorphParts.Control.Add;
 				drawManager.DoOutPoint(i, (morphID, x, y) => {
 					parts.VertexList[morphID] = new prVector2(x, y);

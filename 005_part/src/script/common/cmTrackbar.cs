@@ -126,7 +126,7 @@ namespace cm
             _recDraws.Clear();
 
             Size target = _target.ClientSize;
-            float frameToX = ((float)target.Width / (float)MaxFrame);
+            float frameToX = (float)target.Width / MaxFrame;
             int st = 0;
             bool b = false;
 

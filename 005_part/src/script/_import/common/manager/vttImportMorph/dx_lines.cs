@@ -57,10 +57,10 @@ namespace vttImportMorph
         // 矩形として登録
         public void Register(Rectangle rect)
         {
-            Register(new PointF((float)rect.Left, (float)rect.Top), new PointF((float)rect.Right, (float)rect.Top));
-            Register(new PointF((float)rect.Right, (float)rect.Top), new PointF((float)rect.Right, (float)rect.Bottom));
-            Register(new PointF((float)rect.Right, (float)rect.Bottom), new PointF((float)rect.Left, (float)rect.Bottom));
-            Register(new PointF((float)rect.Left, (float)rect.Bottom), new PointF((float)rect.Left, (float)rect.Top));
+            Register(new PointF(rect.Left, rect.Top), new PointF(rect.Right, rect.Top));
+            Register(new PointF(rect.Right, rect.Top), new PointF(rect.Right, rect.Bottom));
+            Register(new PointF(rect.Right, rect.Bottom), new PointF(rect.Left, rect.Bottom));
+            Register(new PointF(rect.Left, rect.Bottom), new PointF(rect.Left, rect.Top));
         }
 
         // 線を登録
