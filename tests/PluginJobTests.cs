@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using prPlugin;
 using Xunit;
 
-// One test a job of ../shared/JOBS.md, through the plug-ins as the host calls them.
+// One test for each plug-in, called the way the host calls it.
 public class PluginJobTests
 {
     [Fact]

@@ -7,7 +7,7 @@ using prPlugin;
 using vttImportMorph;
 using Xunit;
 
-// The rules and error paths that the jobs rest on.
+// The rules and error paths that the plug-ins rest on.
 public class RuleTests
 {
     static prInput[] Inputs => new prInput[] { new inputPlugin.morphRegister(), new inputPlugin.vttImportMorph() };
