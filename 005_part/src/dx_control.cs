@@ -190,7 +190,7 @@ namespace vttImportMorph
 			Target = target;
 			if(target is Form)
 			{
-				((Form)(target)).ResizeEnd += new EventHandler(inInTarget_ResizeEnd);
+				((Form)target).ResizeEnd += new EventHandler(inTarget_ResizeEnd);
 			}
 		}
 
@@ -212,7 +212,7 @@ namespace vttImportMorph
 		/// <summary>
 		/// ターゲットサイズが変更された際に呼ばれる
 		/// </summary>
-		private void inInTarget_ResizeEnd(object sender, EventArgs e)
+		private void inTarget_ResizeEnd(object sender, EventArgs e)
 		{
             Resize(Target.ClientSize);
 		}

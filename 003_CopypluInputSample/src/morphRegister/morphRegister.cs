@@ -32,10 +32,10 @@ namespace morphRegister
 
 
             //モーフパーツ取得
-            int objectIndex = _sender.ActiveElem;
-            int objPtr = _sender.GetElemObject(objectIndex);
+            int elemIndex = _sender.ActiveElem;
+            int objectID = _sender.GetElemObject(elemIndex);
             StateMorph morph = new StateMorph();
-            if (_sender.GetObjState(objPtr, morph))
+            if (_sender.GetObjState(objectID, morph))
             {
                 lbMst.ValueMember = "PartsID";
                 lbMst.DisplayMember = "Name";
@@ -300,22 +300,22 @@ namespace inputPlugin
     {
         public bool CallInput(prSendEvent eventSender)
         {
-            int objIndex = eventSender.ActiveElem;
-            if (eventSender.GetElemType(objIndex) != evObject.Morph)
+            int elemIndex = eventSender.ActiveElem;
+            if (eventSender.GetElemType(elemIndex) != evObject.Morph)
             {
-                System.Windows.Forms.MessageBox.Show("モーフィングエレメントを指定して下さい。");
+                MessageBox.Show("モーフィングエレメントを指定して下さい。");
                 return false;
             }
 
             regDialog reg = new regDialog(eventSender);
-            if (reg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            if (reg.ShowDialog() == DialogResult.OK)
             {
                 State1I state = new State1I(State1I.StateType.MorphControl, 0);
                 int regFrame = eventSender.ActiveFrame;
                 foreach (StateMorphParts sr in reg.RegisterParts)
                 {
                     state.Value = sr.PartsID;
-                    eventSender.SetElemState(objIndex, regFrame, state);
+                    eventSender.SetElemState(elemIndex, regFrame, state);
                     regFrame += reg.AddFrame;
                 }
                 

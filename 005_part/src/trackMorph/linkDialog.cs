@@ -96,7 +96,7 @@ namespace vttImportMorph {
 		}
 
 		/// <summary>
-		/// >表示してるフレーム
+		/// 表示してるフレーム
 		/// </summary>
 		internal int Frame {
 			get {
