@@ -42,7 +42,7 @@ public class RuleTests
     {
         foreach (prInput input in Inputs)
         {
-            TestHost host = PluginJobTests.MorphHost(1);
+            TestHost host = PluginTests.MorphHost(1);
             bool ret;
             using (Ui.Drive(() =>
             {
@@ -63,7 +63,7 @@ public class RuleTests
     [Fact]
     public void RegisteredPartsShowOnTheRightAndRemoveTakesTheSelectedOnes()
     {
-        TestHost host = PluginJobTests.MorphHost(2);
+        TestHost host = PluginTests.MorphHost(2);
         int shown = -1;
         using (Ui.Drive(() =>
         {
@@ -143,7 +143,7 @@ public class RuleTests
     public void LastFrameMarkedAloneGivesItsPart()
     {
         var host = new TestHost(0, 0, 80, 0, 80, 60, 0, 60, 20, 20, 50, 40);
-        Assert.True(PluginJobTests.RunTrackingImport(host, PluginJobTests.WriteVtt(), () =>
+        Assert.True(PluginTests.RunTrackingImport(host, PluginTests.WriteVtt(), () =>
         {
             Ui.Find<CheckBox>(Ui.Top, "cbRange").Checked = false;
             return true;
@@ -182,7 +182,7 @@ public class RuleTests
     public void UnlinkedVertexMovesNoMoreAndAClickOnAVideoPointLinksNothing()
     {
         var host = new TestHost(0, 0, 80, 0, 80, 60, 0, 60, 20, 20, 50, 40);
-        Assert.True(PluginJobTests.RunTrackingImport(host, PluginJobTests.WriteVtt(), () =>
+        Assert.True(PluginTests.RunTrackingImport(host, PluginTests.WriteVtt(), () =>
         {
             // right-click on the link line, half way from the morph point (20,20) to the video point (30+80,30)
             Control panel = Ui.Find<Panel>(Ui.Top, "pImage").Controls[0];

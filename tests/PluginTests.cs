@@ -9,7 +9,7 @@ using prPlugin;
 using Xunit;
 
 // One test for each plug-in, called the way the host calls it.
-public class PluginJobTests
+public class PluginTests
 {
     [Fact]
     public void ClockGivesTheCurrentTimeAndZeroForOtherNames()
